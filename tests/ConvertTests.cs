@@ -22,9 +22,7 @@ namespace Color2Mif.Tests
       [Fact]
       public void ConvertWritesEveryColourOfTheLibrary()
       {
-         string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-         Directory.CreateDirectory(folder);
-
+         string folder = StartTests.NewFolder();
          CColorFactory factory = new CColorFactory(m_dataFolder, "Colors");
          Assert.True(factory.BuildColorList());
          CMifFactory mifFactory = new CMifFactory(folder + "\\", "colors.mif", "Colors", factory.CustomerName, factory.CustomerComment, factory.ColorList);

@@ -16,7 +16,7 @@ namespace Color2Mif.Tests
       /// <summary>
       /// Makes a new folder for a test's files.
       /// </summary>
-      private static string NewFolder()
+      internal static string NewFolder()
       {
          string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
          Directory.CreateDirectory(folder);

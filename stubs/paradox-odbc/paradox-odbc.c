@@ -292,6 +292,7 @@ SQLRETURN SQL_API SQLFetch(SQLHSTMT stmt)
          st->data[i] = malloc(st->len[i] + 1);
          memcpy(st->data[i], value->value.str.val, st->len[i]);
          st->data[i][st->len[i]] = '\0';
+         st->px->free(st->px, value->value.str.val);
       }
       else
       {
@@ -301,8 +302,6 @@ SQLRETURN SQL_API SQLFetch(SQLHSTMT stmt)
          else
             st->len[i] = snprintf(st->data[i], 32, "%ld", value->value.lval);
       }
-      if (!value->isnull && (type == SQL_VARCHAR || type == SQL_LONGVARBINARY))
-         st->px->free(st->px, value->value.str.val);
       st->px->free(st->px, value);
    }
    st->px->free(st->px, values);
