@@ -18,6 +18,13 @@
 #include <sqlext.h>
 #include <paradox.h>
 
+/* pxlib's own parts of PX_open_blob_fp, exported by libpx but not declared in paradox.h. */
+pxstream_t *px_stream_new_file(pxdoc_t *pxdoc, int mode, int close, FILE *fp);
+size_t px_mb_read(pxblob_t *p, pxstream_t *dummy, size_t len, void *buffer);
+int px_mb_seek(pxblob_t *p, pxstream_t *dummy, long offset, int whence);
+long px_mb_tell(pxblob_t *p, pxstream_t *dummy);
+mbhead_t *get_mb_head(pxblob_t *pxblob, pxstream_t *pxs);
+
 /* The one diagnostic record that a handle holds after a failed call. */
 typedef struct
 {
@@ -102,6 +109,23 @@ static void free_record(stmt_t *st)
       free(st->data[i]);
       st->data[i] = NULL;
    }
+}
+
+/* Opens the BLOB file of a table for reading as PX_set_blob_file does, but without the list of
+ * its blocks that only writing needs: pxlib 0.6.8 overruns its stack while building that list. */
+static void open_blob_file(pxdoc_t *px, const char *path)
+{
+   FILE *fp = fopen(path, "rb");
+   pxblob_t *blob;
+
+   if (fp == NULL)
+      return;
+   blob = PX_new_blob(px);
+   blob->mb_stream = px_stream_new_file(px, pxfFileRead, px_true, fp);
+   blob->read = px_mb_read;
+   blob->seek = px_mb_seek;
+   blob->tell = px_mb_tell;
+   blob->mb_head = get_mb_head(blob, blob->mb_stream);
 }
 
 static void close_cursor(stmt_t *st)
@@ -222,7 +246,7 @@ SQLRETURN SQL_API SQLExecDirect(SQLHSTMT stmt, SQLCHAR *text, SQLINTEGER textlen
    }
    PX_set_targetencoding(st->px, "UTF-8");
    if (find_file(st->dbc->folder, table, ".mb", path, sizeof path))
-      PX_set_blob_file(st->px, path);
+      open_blob_file(st->px, path);
    st->numrecords = PX_get_num_records(st->px);
    st->numcols = PX_get_num_fields(st->px);
    st->record = -1;
