@@ -51,13 +51,15 @@ namespace Color2Mif
       /// <returns>false if an error occurred, true otherwise</returns>
       public bool BuildColorList()
       {
+         OdbcConnection myOdbcConnection = null;
+         OdbcDataReader myOdbcDataReader = null;
          try
          {
-            OdbcConnection myOdbcConnection = new OdbcConnection("Driver={Microsoft Paradox Driver (*.db )};DriverID=538;Fil=Paradox 5.X;DefaultDir=" + m_databasePath + ";Dbq=" + m_databasePath + ";CollatingSequence=ASCII");
+            myOdbcConnection = new OdbcConnection("Driver={Microsoft Paradox Driver (*.db )};DriverID=538;Fil=Paradox 5.X;DefaultDir=" + m_databasePath + ";Dbq=" + m_databasePath + ";CollatingSequence=ASCII");
             myOdbcConnection.Open();
 
             OdbcCommand myOdbcCommand = new OdbcCommand("SELECT * FROM " + m_databaseName, myOdbcConnection);
-            OdbcDataReader myOdbcDataReader = myOdbcCommand.ExecuteReader();
+            myOdbcDataReader = myOdbcCommand.ExecuteReader();
 
             // The table must have exactly two columns, a text column first and a binary column
             // second. Any other shape returns false before any row is read.
@@ -128,6 +130,14 @@ namespace Color2Mif
             // Any failure in opening, querying or converting ends up here. ColorList may already
             // hold colors from rows read before the failure.
             return false;
+         }
+         finally
+         {
+            // An early return or a failure leaves the reader and the connection open otherwise.
+            if (myOdbcDataReader != null)
+               myOdbcDataReader.Close();
+            if (myOdbcConnection != null)
+               myOdbcConnection.Close();
          }
       }
    }

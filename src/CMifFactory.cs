@@ -87,22 +87,22 @@ namespace Color2Mif
 
          // The sections are written in this order: [FILE INFO], [CUSTOMER], then one [STANDARD]
          // per color. Each standard carries its own [MEASUREMENT] lines and one reflectance line.
-         // The first step that fails stops the build.
+         // The first step that fails stops the build, and closes the file that it created.
          if (!CreateMifFile())
             return false;
 
          if (!FileInfoToMif())
-            return false;
+            return CloseMifFile();
 
          if (!CustToMif())
-            return false;
+            return CloseMifFile();
 
 
          //Iterate through all the .db colors and write them to the .mif file
          foreach (CColor myColor in m_colorList)
          {
             if (!StdToMif(myColor))
-               return false;
+               return CloseMifFile();
          }
 
          // StreamWriter buffers its output, so the file is complete only after Close flushes it.
@@ -139,6 +139,23 @@ namespace Color2Mif
          {
             return false;
          }
+      }
+      /// <summary>
+      /// Closes the .mif file after a failed step, so that it is not left open and the lines
+      /// written so far are flushed.  The build has failed already, so a Close that cannot
+      /// flush them is not reported again.
+      /// </summary>
+      /// <returns>false, the result of the failed build.</returns>
+      private bool CloseMifFile()
+      {
+         try
+         {
+            m_fileStream.Close();
+         }
+         catch (Exception)
+         {
+         }
+         return false;
       }
       // Write the [FILE INFO] portion of the mif file; everything in here is some essential
       // header material.

@@ -413,7 +413,7 @@ namespace Color2Mif
 					return;
 				}
 				// Verify the database file is a database file
-				if(strDatabase.Substring(strDatabase.Length-3, 3).ToLower() != ".db")
+				if(strDatabase.Length < 3 || strDatabase.Substring(strDatabase.Length-3, 3).ToLower() != ".db")
 					// Add the extension
 					strDatabase += ".db";
 
