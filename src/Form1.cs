@@ -7,12 +7,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.IO;
 using System.Globalization;
- 
- 
- 
- 
- 
- 
 
 namespace Color2Mif
 {
