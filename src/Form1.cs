@@ -34,8 +34,8 @@ namespace Color2Mif
 			InitializeComponent();
 
 			string strSystemRoot = Environment.ExpandEnvironmentVariables("%WinDir%");
-			aejw.cIni inix = new aejw.cIni(string.Format("{0}\\\\AlraLio.ini", strSystemRoot));
-			string strPath = inix.ReadValue("Applications", "ATS32", "C:\\");
+			aejw.cIni alraLioIni = new aejw.cIni(string.Format("{0}\\\\AlraLio.ini", strSystemRoot));
+			string strPath = alraLioIni.ReadValue("Applications", "ATS32", "C:\\");
 			// Upper-casing lets the "ATS32.EXE" match succeed whatever case the INI holds, e.g.
 			// "c:\ats\ats32.exe" becomes "C:\ATS\".
 			strPath = strPath.ToUpper();
