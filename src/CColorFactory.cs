@@ -67,10 +67,8 @@ namespace Color2Mif
             {
                return false;
             }
-            string fieldname0 = myOdbcDataReader.GetFieldType(0).ToString();
-            string fieldname1 = myOdbcDataReader.GetFieldType(1).ToString();
-
-            if (fieldname0 != "System.String" || fieldname1 != "System.Byte[]")
+            if (myOdbcDataReader.GetFieldType(0).ToString() != "System.String" ||
+               myOdbcDataReader.GetFieldType(1).ToString() != "System.Byte[]")
             {
                return false;
             }
@@ -81,22 +79,19 @@ namespace Color2Mif
             int i = 0;
             while (myOdbcDataReader.Read())
             {
-               object obj;
                if (i == 0)
                {
-                  obj = myOdbcDataReader.GetValue(0);
-                  CustomerComment = obj.ToString();
+                  CustomerComment = myOdbcDataReader.GetValue(0).ToString();
                   i++;
                }
                else if (i == 1)
                {
-                  obj = myOdbcDataReader.GetValue(0);
-                  CustomerName = obj.ToString();
+                  CustomerName = myOdbcDataReader.GetValue(0).ToString();
                   i++;
                }
                else
                {
-                  obj = myOdbcDataReader.GetValue(1);
+                  object obj = myOdbcDataReader.GetValue(1);
                   // A color row whose second column is not a byte array (for example a null blob)
                   // is skipped, and i does not advance.
                   if (obj.GetType().ToString() == "System.Byte[]")
@@ -109,11 +104,10 @@ namespace Color2Mif
                      // and the catch below turns the whole build into false.
                      for (int reflIndex=0; reflIndex<31; reflIndex++)
                      {
-                        double temp = BitConverter.ToDouble( curBytes, reflIndex*8);
                         // The index must be set before the value, because ReflValue writes the
                         // slot chosen by ReflIndex.
                         myColor.ReflIndex = reflIndex;
-                        myColor.ReflValue = temp;
+                        myColor.ReflValue = BitConverter.ToDouble( curBytes, reflIndex*8);
                      }
                      ColorList.Add( myColor );
                      i++;
