@@ -7,10 +7,10 @@ namespace Color2Mif.Tests
    using Xunit;
 
    /// <summary>
-   /// The convert job, through the Paradox ODBC driver: data/Colors.db (with COLORS.MB) holds a
-   /// customer comment, a customer name, three colours of 31 doubles each (row r of the table
-   /// holds r/10 + k/100 at k) and one colour whose BLOB is null; data/OTHER.DB holds an Alpha and
-   /// a Number column.  Both were made once with pxlib.
+   /// Converting a colour library through the Paradox ODBC driver: data/Colors.db (with
+   /// COLORS.MB) holds a customer comment, a customer name, three colours of 31 doubles each
+   /// (row r of the table holds r/10 + k/100 at k) and one colour whose BLOB is null;
+   /// data/OTHER.DB holds an Alpha and a Number column.  Both were made once with pxlib.
    /// </summary>
    public class ConvertTests
    {

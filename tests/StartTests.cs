@@ -9,7 +9,7 @@ namespace Color2Mif.Tests
    using Xunit;
 
    /// <summary>
-   /// The start job: the INI files that Main and Form1 read, and the window they fill.
+   /// Starting the program: the INI files that Main and Form1 read, and the window they fill.
    /// </summary>
    public class StartTests
    {
